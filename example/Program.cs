@@ -18,9 +18,9 @@ public static class Level
         Reset();
         var plane = Make("Plane", 0, 99, 0);
         plane.AddComponent<BoxCollider>().size = new(4, 2, 20);
-        panel = Make("Panel", 2.5f, 99.5f, 0, plane);
+        panel = Make("Panel", 3, 99, 0, plane);
         panel.tag = "Panel";
-        panel.AddComponent<BoxCollider>().size = new(1, 1, 2);
+        panel.AddComponent<BoxCollider>().size = new(2, 2, 4);
         panel.AddComponent<Renderer>();
         panel.AddComponent<DamagePanel>();
         lamp = Make("Alarm", 0, 0, 0, null, false);
@@ -30,21 +30,21 @@ public static class Level
         effect.AddComponent<HitEffect>().ricochets = [new AudioClip { name = "ricochet1" }, new AudioClip { name = "ricochet2" }];
         for (int i = 0; i < 2; i++)
         {
-            var enemy = enemies[i] = Make("Enemy", 8, 99.5f, i * 0.5f, null, false);
+            var enemy = enemies[i] = Make("Enemy", 8, 99, i, null, false);
             enemy.transform.forward = new(-1, 0, 0);
-            gizmo = Make("Muzzle", 8, 99.5f, i * 0.5f, enemy);
+            gizmo = Make("Muzzle", 8, 99, i, enemy);
             gizmo.AddComponent<ShowMyForward>().raylenght = 5;
             Make("Muzzle", 0, 0, 0, enemy);
             enemy.AddComponent<EnemyShoot>().hitEffect = effect;
         }
-        player = Make("Player", 0, 100.5f, -1);
+        player = Make("Player", 0, 101, -1);
         player.AddComponent<Rigidbody>();
-        var camera = Make("Camera", 0, 101, -1, player);
+        var camera = Make("Camera", 0, 102, -1, player);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         var script = player.AddComponent<Player>();
         script.torchMain = torch = Make("Torch", 0, 0, 0, camera);
-        var muzzle = script.torchMuzzle = Make("TorchMuzzle", 2.2f, 100.5f, 0, torch);
+        var muzzle = script.torchMuzzle = Make("TorchMuzzle", 3, 101, 0, torch);
         muzzle.transform.forward = new(0, -1, 0.01f);
         script.torchFire = Make("TorchFire", 0, 0, 0, muzzle, false);
         script.planeNose = Make("PlaneNose", 0, 100, 10, plane);

@@ -92,8 +92,8 @@ public class MonoBehaviour : Component
 
     internal void Call(string method) =>
         GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
-    public void Invoke(string method, float delay) => Later(delay, () => Call(method));
 
+    public void Invoke(string method, float delay) => Later(delay, () => Call(method));
     public void InvokeRepeating(string method, float delay, float rate) =>
         Later(delay, () => { Call(method); InvokeRepeating(method, rate, rate); });
 }
@@ -269,7 +269,7 @@ public static class Engine
     public static void Log(string text)
     {
         log.Add(text);
-        Console.WriteLine($"{Time.time,6:0.00}s  {text}");
+        Console.WriteLine($"{Time.time,6:0.00}s {text}");
     }
 
     public static void DrawGizmosSelected(GameObject selected) => selected.GetComponent<MonoBehaviour>().Call("OnDrawGizmosSelected");

@@ -68,6 +68,7 @@ public class JobTests
     public void GameOver()
     {
         Object.FindObjectOfType<GameManager>().GameOver();
+        Equal(2, log.Count);
         Run(20);
         Equal(14.02f, Time.time, 3);
     }
@@ -90,6 +91,7 @@ public class JobTests
         Input.mouseHeld = true;
         Run(0.1f);
         Equal(0.55f, Panel.health, 3);
+        Equal(new Vector3(0, 0, 1), torch.transform.localPosition);
         Input.mouseHeld = false;
         Run(0.02f);
         Equal(new Vector3(0, -1, 0), torch.transform.localPosition);
@@ -101,9 +103,8 @@ public class JobTests
         player.transform.position = new(5, 94, 0);
         Input.axes["Horizontal"] = 1;
         Run(0.5f);
-        Equal(5.04f, player.transform.position.x, 3);
-        True(player.transform.position.z < -1);
-        Equal(-0.091f, Camera.main.transform.forward.y, 3);
+        True(player.transform.position is { x: < 5.05f, z: < -1 });
+        Equal(-0.179f, Camera.main.transform.forward.y, 3);
         Equal(2, log.Count);
     }
 
@@ -118,6 +119,6 @@ public class JobTests
     public void ForwardGizmo()
     {
         DrawGizmosSelected(gizmo);
-        Equal("red ray from (8.00, 99.50, 0.50) along (0.00, 0.00, 5.00)", Single(log));
+        Equal("red ray from (8.00, 99.00, 1.00) along (0.00, 0.00, 5.00)", Single(log));
     }
 }

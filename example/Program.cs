@@ -44,8 +44,8 @@ public static class Level
         camera.AddComponent<Camera>();
         var script = player.AddComponent<Player>();
         script.torchMain = torch = Make("Torch", 0, 0, 0, camera);
-        var muzzle = script.torchMuzzle = Make("TorchMuzzle", 3, 101, 0, torch);
-        muzzle.transform.forward = new(0, -1, 0.01f);
+        var muzzle = script.torchMuzzle = Make("TorchMuzzle", 6, 99, 0, torch);
+        muzzle.transform.forward = new(-1, 0, 0);
         script.torchFire = Make("TorchFire", 0, 0, 0, muzzle, false);
         script.planeNose = Make("PlaneNose", 0, 100, 10, plane);
         script.torchOnPos = new(0, 0, 1);

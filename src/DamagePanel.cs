@@ -34,7 +34,7 @@ public class DamagePanel : MonoBehaviour
         // Wear shown by the shader is the inverse of health, so health 0.25 sets _Damage to 0.75.
         rend.material.SetFloat("_Damage", 1 - health);
 
-        if (health <= 0)
+        if (health <= 0 && rBody == null)
         {
             rBody = this.gameObject.AddComponent<Rigidbody>();
             // Detaching lets the new Rigidbody fall on its own rather than follow the parent.

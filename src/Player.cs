@@ -5,7 +5,7 @@ public class Player : MonoBehaviour
     [Header("Stats")]
     public float moveSpeed = 2f;
     public float lookSpeed = 90f;
-    public float repairRate = 0.01f;
+    public float repairRate = 0.6f;
 
     [Header("Torch")]
     public float torchLenght = 3f;
@@ -72,7 +72,7 @@ public class Player : MonoBehaviour
                 {
                     torchFire.SetActive(true);
                     torchMain.transform.localPosition = torchOnPos;
-                    hit.transform.GetComponent<DamagePanel>().Repair(repairRate);
+                    hit.transform.GetComponent<DamagePanel>().Repair(repairRate * Time.deltaTime);
                 }
                 else
                 {

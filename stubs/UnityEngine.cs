@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
+using static System.Reflection.BindingFlags;
 using static UnityEngine.Engine;
 using N = System.Numerics.Vector3;
 using Q = System.Numerics.Quaternion;
@@ -91,7 +91,7 @@ public class MonoBehaviour : Component
     internal bool started;
 
     internal void Call(string method) =>
-        GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+        GetType().GetMethod(method, Instance | Public | NonPublic)?.Invoke(this, null);
 
     public void Invoke(string method, float delay) => Later(delay, () => Call(method));
     public void InvokeRepeating(string method, float delay, float rate) =>

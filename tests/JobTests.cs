@@ -90,7 +90,7 @@ public class JobTests
         Panel.TakeDamage(0.5f);
         Input.mouseHeld = true;
         Run(0.1f);
-        Equal(0.55f, Panel.health, 3);
+        Equal(0.56f, Panel.health, 3);
         Equal(new Vector3(0, 0, 1), torch.transform.localPosition);
         Input.mouseHeld = false;
         Run(0.02f);

@@ -27,7 +27,7 @@ public class EnemyShoot : MonoBehaviour
     {
         for (int i = 0; i < 2; i++)
         {
-            muzzles[i] = transform.GetChild(i).transform;
+            muzzles[i] = transform.GetChild(i);
         }
         // Damage grows geometrically: with defaults, 0.1 becomes 0.13 after 10 seconds and 0.169
         // after 20.
